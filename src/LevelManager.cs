@@ -134,6 +134,7 @@ void Update ()
 			GetComponent<AudioSource>().PlayOneShot(levelWinSound);
 
 			levelCompleted = true;
+			levelEnded = true;
 
 			int currentBonus = gamePlane.GetComponent<DrawingScript> ().GetCurrentBonus ();
 			int lineUsage = 1;

@@ -26,14 +26,11 @@ public class OrbTimer : MonoBehaviour {
     public int maxOrbs;
 
     void Start () {
-        if (PlayerPrefs.GetInt("Orbs") < maxOrbs)
+        // The refill clock is saved only when it has never existed, whatever the orb count.
+        // After that it keeps its old value even when orbs were full.
+        if (!PlayerPrefs.HasKey("OrbTimeDay"))
         {
-            // The refill clock is saved only when it has never existed. After that it keeps its
-            // old value even when orbs were full.
-            if (!PlayerPrefs.HasKey("OrbTimeDay"))
-            {
-                SetNewLastTime(0);
-            }
+            SetNewLastTime(0);
         }
 
         _year = PlayerPrefs.GetInt("OrbTimeYear");

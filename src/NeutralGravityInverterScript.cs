@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// A gravity inverter in the neutral colour.
+/// </summary>
+public class NeutralGravityInverterScript : GravityInverterScript {
+}

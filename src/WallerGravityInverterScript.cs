@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// The gravity inverter of waller balls.
+/// </summary>
+public class WallerGravityInverterScript : GravityInverterScript {
+}
