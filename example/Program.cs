@@ -67,7 +67,7 @@ public static class Program
             case "call":
                 // A public method or property setter, as a button's wired call would run it.
                 Component component = Find(words[1]).GetComponent(ComponentType(words[2]));
-                MethodInfo method = component.GetType().GetMethod(words[3]);
+                MethodInfo method = component?.GetType().GetMethod(words[3]) ?? throw new ArgumentException(words[1] + " has no " + words[2] + " with a public " + words[3]);
                 method.Invoke(component, words.Length > 4 ? new[] { Value(words[4], method.GetParameters()[0].ParameterType) } : null);
                 break;
             case "add":

@@ -149,11 +149,6 @@ namespace UnityEngine
             float length = MathF.Sqrt(x * x + y * y + z * z + w * w);
             return length == 0 ? identity : new Quaternion(x / length, y / length, z / length, w / length);
         }
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2}, {3:F2})", x, y, z, w);
-        }
     }
 
     public struct Color
