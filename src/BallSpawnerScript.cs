@@ -41,7 +41,7 @@ public class BallSpawnerScript : MonoBehaviour {
             if (gameIsRunning)
             {
                 myBalls[i].GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 0);
-                myBalls[i].transform.rotation = new Quaternion(0, 0, 0, 0);
+                myBalls[i].transform.rotation = Quaternion.identity;
                 myBalls[i].transform.position = spawnPointObject.transform.position;
                 myBalls[i].GetComponent<SphereCollider>().isTrigger = false;
                 // Deactivate then activate so a ball reused from an earlier round starts fresh.

@@ -17,6 +17,7 @@ public class LivesText : MonoBehaviour {
 	void Start ()
     {
         myText = GetComponent<Text>();
+        StartCoroutine(CheckOrbCount());
 	}
 	
 	// Update is called once per frame
@@ -44,8 +45,6 @@ public class LivesText : MonoBehaviour {
                 myText.color = greenColor;
             }
         }
-
-        StartCoroutine(CheckOrbCount());
 
         // The flag lets only one count animation run at a time. It is cleared when the popup
         // coroutine finishes, so a change made meanwhile is picked up afterwards.

@@ -26,8 +26,8 @@ public class OrbTimer : MonoBehaviour {
     public int maxOrbs;
 
     void Start () {
-        // The refill clock is saved only when it has never existed, whatever the orb count.
-        // After that it keeps its old value even when orbs were full.
+        // The refill clock is saved here only when it has never existed, whatever the orb count.
+        // After that UpdateClockText moves it on, and starts it again once a full stock is spent.
         if (!PlayerPrefs.HasKey("OrbTimeDay"))
         {
             SetNewLastTime(0);
@@ -50,10 +50,18 @@ public class OrbTimer : MonoBehaviour {
     IEnumerator UpdateClockText()
     {
         bool stopText = false;
+        bool wasFull = false;
         while (!stopText)
         {
             if (PlayerPrefs.GetInt("Orbs") < 25)
             {
+                // A full stock builds up no refill time, so the first orb spent starts a whole
+                // interval.
+                if (wasFull)
+                {
+                    SetNewLastTime(0);
+                    wasFull = false;
+                }
                 if(_timerText != null)
                 {
                     _timerText.enabled = true;
@@ -101,6 +109,7 @@ public class OrbTimer : MonoBehaviour {
             }
             else
             {
+                wasFull = true;
                 if (_timerText != null)
                 {
                     _timerText.enabled = false;
@@ -125,6 +134,12 @@ public class OrbTimer : MonoBehaviour {
         PlayerPrefs.SetInt("OrbTimeHour", lastDate.Hour);
         PlayerPrefs.SetInt("OrbTimeMinute", lastDate.Minute);
         PlayerPrefs.SetInt("OrbTimeSecond", lastDate.Second);
+        _year = lastDate.Year;
+        _month = lastDate.Month;
+        _day = lastDate.Day;
+        _hour = lastDate.Hour;
+        _minute = lastDate.Minute;
+        _second = lastDate.Second;
         print("Time saved: " + lastDate.ToString());
     }
 

@@ -8,9 +8,8 @@ public class StartWithRandomRotation : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-        // Random.Range with ints gives integers from 0 to 359, used as raw quaternion components
-        // rather than angles; Unity normalises the result on assignment.
-        transform.rotation = new Quaternion(Random.Range(0, 360), Random.Range(0, 360), Random.Range(0, 360), 1);
+        // Random.Range with ints gives whole angles from 0 to 359 degrees about each axis.
+        transform.rotation = Quaternion.Euler(new Vector3(Random.Range(0, 360), Random.Range(0, 360), Random.Range(0, 360)));
 	}
 	
 	// Update is called once per frame

@@ -32,6 +32,8 @@ public class OrbTests : LevelTest
         Assert.Equal(2, Popups("Plus1Text"));
         Assert.True(Get<Button>("PlayButton").interactable);
         Assert.False(Get<Button>("UndoButton").interactable);
+        // One orb check runs for the whole scene, not one more each frame.
+        Assert.Single(Engine.coroutines, c => c.owner is LivesText && c.routine.GetType().Name.Contains("CheckOrbCount"));
     }
 
     [Fact]
@@ -85,6 +87,11 @@ public class OrbTests : LevelTest
         Assert.InRange(SecondsSinceClock(), 499, 501);
         Frames(0.1f);
         Assert.False(Get<Text>("OrbTimerText").enabled);
+        // Time spent full is not banked: the orb spent now comes back after a whole interval.
+        Click("PlayButton");
+        Frames(1.1f);
+        Assert.Equal(24, PlayerPrefs.GetInt("Orbs"));
+        Assert.Matches("^1[45]:[0-5][0-9]$", Text("OrbTimerText"));
     }
 
     [Fact]
