@@ -27,11 +27,11 @@ public class DrawLineRendererScript : MonoBehaviour
 
     private float minDrawingDistance = 0.1f;
     private float minDrawingDistance2 = 0.1f;
-    public float rodentRange = 250;
-    public string tagger = "PlaneTag";
+    public float mouseRange = 250;
+    public string planeTag = "PlaneTag";
 
 
-    public int rodentButton; // 0 = left, 1 = right, 2 = middle
+    public int mouseButton; // 0 = left, 1 = right, 2 = middle
 
     /// <summary>
     /// Order matters: the last point must be in controlPoints before smoothing reads them.
@@ -46,7 +46,7 @@ public class DrawLineRendererScript : MonoBehaviour
     void Update()
     {
 
-        if (Input.GetMouseButtonUp(rodentButton))
+        if (Input.GetMouseButtonUp(mouseButton))
         {
             // A stroke with fewer than three vertices is treated as a tap, and the line object is
             // destroyed.
@@ -62,7 +62,7 @@ public class DrawLineRendererScript : MonoBehaviour
             lineFinished = true;
         }
 
-        if (!lineFinished && Input.GetMouseButton(rodentButton))
+        if (!lineFinished && Input.GetMouseButton(mouseButton))
         {
             // Strokes are capped at a total length of 200 world units, after which the line is
             // finished.
@@ -70,7 +70,7 @@ public class DrawLineRendererScript : MonoBehaviour
             {
                 Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
                 RaycastHit hit;
-                if (Physics.Raycast(ray, out hit, rodentRange) && hit.transform.CompareTag(tagger))
+                if (Physics.Raycast(ray, out hit, mouseRange) && hit.transform.CompareTag(planeTag))
                 {
                     if (!gotStartPoint)
                     {
@@ -139,7 +139,7 @@ public class DrawLineRendererScript : MonoBehaviour
     {
         Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
         RaycastHit hit;
-        if (Physics.Raycast(ray, out hit, rodentRange) && hit.transform.CompareTag(tagger))
+        if (Physics.Raycast(ray, out hit, mouseRange) && hit.transform.CompareTag(planeTag))
         {
             if (!gotStartPoint)
             { // This should never be true

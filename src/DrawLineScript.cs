@@ -29,10 +29,10 @@ public class DrawLineScript : MonoBehaviour {
         Time.timeScale = 0.0f;
 	}
 
-	public float rodentRange = 250;
-	public string tagger = "PlaneTag";
+	public float mouseRange = 250;
+	public string planeTag = "PlaneTag";
 
-	public int rodentButton; // 0 = left, 1 = right, 2 = middle
+	public int mouseButton; // 0 = left, 1 = right, 2 = middle
 	// Update is called once per frame
 	void Update () {
         if (!deletingLines)
@@ -45,7 +45,7 @@ public class DrawLineScript : MonoBehaviour {
                     RaycastHit hit;
 
 
-                    if (Physics.Raycast(ray, out hit, rodentRange) && hit.transform.CompareTag(tagger))
+                    if (Physics.Raycast(ray, out hit, mouseRange) && hit.transform.CompareTag(planeTag))
                     {
                         drawing = true;
                         // A zero pos1 marks the start of a stroke, so a stroke that starts exactly
@@ -79,13 +79,13 @@ public class DrawLineScript : MonoBehaviour {
 
                     }
                 }
-                if (Input.GetMouseButtonUp(rodentButton))
+                if (Input.GetMouseButtonUp(mouseButton))
                 {
                     Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
                     RaycastHit hit;
                     // A stroke is recorded only if something drew bricks and the release hits a
                     // collider.
-                    if (Physics.Raycast(ray, out hit, rodentRange) && drawing)
+                    if (Physics.Raycast(ray, out hit, mouseRange) && drawing)
                     {
                         walls.Add(bricks);
                         bricks = new ArrayList();
@@ -102,7 +102,7 @@ public class DrawLineScript : MonoBehaviour {
             {
                 Ray ray = Camera.main.ScreenPointToRay(Input.GetTouch(0).position);
                 RaycastHit hit;
-                if (Physics.Raycast(ray, out hit, rodentRange) && hit.transform.CompareTag(tagger))
+                if (Physics.Raycast(ray, out hit, mouseRange) && hit.transform.CompareTag(planeTag))
                 { // Works and intensifies, but if you touch !tag (line
                   // = line direction) length to delete line becomes longer. 
                     Collider[] colliders = Physics.OverlapSphere(hit.point, 1);

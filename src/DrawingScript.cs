@@ -30,7 +30,7 @@ public class DrawingScript : MonoBehaviour
     GameObject[] blueBallSpawner;
     GameObject[] yellowBallSpawner;
     GameObject[] blackHoles;
-    string tagger = "PlaneTag";
+    string planeTag = "PlaneTag";
 
     // Use this for initialization
     void Start()

@@ -171,15 +171,15 @@ public class OrbTimer : MonoBehaviour {
         print("you receive "+ newOrbs + " Orbs");
 
 
-        int _currentOrbs = PlayerPrefs.GetInt("Orbs");
+        int currentOrbs = PlayerPrefs.GetInt("Orbs");
         // Overflow is clamped, so time beyond the cap is not banked.
-        if (_currentOrbs + newOrbs > maxOrbs)
+        if (currentOrbs + newOrbs > maxOrbs)
         {
             PlayerPrefs.SetInt("Orbs", maxOrbs);
         }
         else
         {
-            PlayerPrefs.SetInt("Orbs", _currentOrbs + newOrbs);
+            PlayerPrefs.SetInt("Orbs", currentOrbs + newOrbs);
         }
         
         return true;
