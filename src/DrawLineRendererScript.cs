@@ -227,12 +227,7 @@ public class DrawLineRendererScript : MonoBehaviour
         {
 
             // No inner point lies beyond epsilon, so only the two endpoints are kept.
-            Vector3[] retValue = new Vector3[2];
-            {
-                retValue[0] = points[startIndex];
-                retValue[1] = points[lastIndex];
-            }
-            return retValue;
+            return new Vector3[] { points[startIndex], points[lastIndex] };
         }
     }
 
@@ -284,9 +279,9 @@ public class DrawLineRendererScript : MonoBehaviour
         for (int i = 0; i < cPoints.Length - 3; i++)
         { // Suboptimal method of generating list
             float t0 = 0;
-            float t1 = GetT(t0, cPoints[i], cPoints[i + 1], (float)0.5);
-            float t2 = GetT(t1, cPoints[i + 1], cPoints[i + 2], (float)0.5);
-            float t3 = GetT(t2, cPoints[i + 2], cPoints[i + 3], (float)0.5);
+            float t1 = GetT(t0, cPoints[i], cPoints[i + 1], 0.5f);
+            float t2 = GetT(t1, cPoints[i + 1], cPoints[i + 2], 0.5f);
+            float t3 = GetT(t2, cPoints[i + 2], cPoints[i + 3], 0.5f);
             // Each segment is sampled 20 times from t1 up to t2, leaving out t2 itself.
             for (float t = t1; t < t2; t += ((t2 - t1) / 20)) // Number of divisions can be modified
             {
@@ -325,7 +320,7 @@ public class DrawLineRendererScript : MonoBehaviour
         }
 
         // A larger epsilon drops more points before the spline is made.
-        Vector3[] points = DouglasPeuckerReduction(vectorControlPoints, 0, controlPoints.Count - 1, (float)0.6); // The bigger the epsilon value the bigger the smoothing
+        Vector3[] points = DouglasPeuckerReduction(vectorControlPoints, 0, controlPoints.Count - 1, 0.6f); // The bigger the epsilon value the bigger the smoothing
         points = CatmullRom(points);
         smoothLine = points;
 
@@ -340,7 +335,7 @@ public class DrawLineRendererScript : MonoBehaviour
                 // Each smoothed segment becomes a collider cube centred on the segment, with X
                 // scale equal to the segment length, on layer 13 tagged Wall_Player.
                 var cube = (GameObject)(Instantiate(Resources.Load("LineSegmentCube"), center, rot));
-                cube.transform.localScale = new Vector3(dir.magnitude / 1.0f, 0.30f, 3.0f);
+                cube.transform.localScale = new Vector3(dir.magnitude, 0.30f, 3.0f);
                 cube.transform.parent = this.transform;
                 cube.name = "LineSegment";
                 cube.tag = "Wall_Player";

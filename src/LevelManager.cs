@@ -151,13 +151,12 @@ void Update ()
 				PlayerPrefs.SetInt (nextLevel, 1);
 
 				//Statistics
-				string lvlCompletedEvent = "LevelCompleted";
 				// The analytics event is sent only on the first unlock, so replays are not
 				// counted.
-				Dictionary<string, object> lvlCompeldedParameters = new Dictionary<string, object> ();
-				lvlCompeldedParameters.Add ("Level", SceneManager.GetActiveScene().name);
-				lvlCompeldedParameters.Add ("Lines_Used", lineUsage);
-				Analytics.CustomEvent (lvlCompletedEvent, lvlCompeldedParameters);
+				Dictionary<string, object> lvlCompletedParameters = new Dictionary<string, object> ();
+				lvlCompletedParameters.Add ("Level", SceneManager.GetActiveScene().name);
+				lvlCompletedParameters.Add ("Lines_Used", lineUsage);
+				Analytics.CustomEvent ("LevelCompleted", lvlCompletedParameters);
 
 			}
 		
@@ -496,13 +495,12 @@ void Update ()
 			
 				// AdsCounter is read and cleared here but never increased in this class, so the ad
 				// depends on some other code raising it to 5.
-				int x = PlayerPrefs.GetInt ("AdsCounter");
+				int adsCounter = PlayerPrefs.GetInt ("AdsCounter");
 
 				//If count reached, show loading animation
-				if (x >= 5) {
-					x = 0;
+				if (adsCounter >= 5) {
 
-					PlayerPrefs.SetInt ("AdsCounter", x);
+					PlayerPrefs.SetInt ("AdsCounter", 0);
 
 					//Save last loaded level
 					PlayerPrefs.SetString ("LastLevel", SceneManager.GetActiveScene().name);
@@ -602,7 +600,7 @@ void Update ()
 		lvlNr = GameObject.Find ("LvlNr");
 
 		//Get quest text
-		Text nr = (Text)lvlNr.GetComponent (typeof(Text));
+		Text nr = lvlNr.GetComponent<Text> ();
 
 
 		//Change Level Text Field depending on level nr

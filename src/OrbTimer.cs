@@ -161,7 +161,7 @@ public class OrbTimer : MonoBehaviour {
         // UpdateClockText uses the same strict check.
         if(difference > waitingTimeInSeconds)
         {
-            newOrbs = (int)difference / waitingTimeInSeconds;
+            newOrbs = difference / waitingTimeInSeconds;
         }
         else
         {

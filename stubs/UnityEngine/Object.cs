@@ -156,11 +156,6 @@ namespace UnityEngine
             return gameObject.GetComponent<T>();
         }
 
-        public Component GetComponent(Type type)
-        {
-            return gameObject.GetComponent(type);
-        }
-
         public bool CompareTag(string tag)
         {
             return gameObject.tag == tag;
