@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 15: the level behaviours.
+// The level behaviours.
 public class BehaviourTests : LevelTest
 {
     [Fact]

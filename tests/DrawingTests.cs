@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 1, 2, 6 and 9: drawing lines and bricks, undo, the delete-mode button.
+// Drawing lines and bricks, undo, the delete-mode button.
 public class DrawingTests : LevelTest
 {
     static Transform Lines

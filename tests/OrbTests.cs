@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 10 and 11: the orb display and the orb timer.
+// The orb display and the orb timer.
 public class OrbTests : LevelTest
 {
     static int Popups(string name)

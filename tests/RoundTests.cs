@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Jobs 3, 4, 5, 7, 8 and 16: rounds, the spawner, winning, restarting, levels and mechanisms.
+// Rounds, the spawner, winning, restarting, levels and mechanisms.
 public class RoundTests : LevelTest
 {
     static LevelManager Manager

@@ -3,7 +3,7 @@ using GooglePlayGames;
 using UnityEngine;
 using Xunit;
 
-// Jobs 12, 13, 14 and 17: sign-in, achievements, secure prefs and the debug tools.
+// Sign-in, achievements, secure prefs and the debug tools.
 public class ServiceTests : LevelTest
 {
     [Fact]
